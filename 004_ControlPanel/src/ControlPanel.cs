@@ -30,7 +30,7 @@ namespace ControlPanel
         private System.Text.StringBuilder _StrCurrPlaybackTime = new StringBuilder();
         private System.Text.StringBuilder _StrMaxPlaybackTime = new StringBuilder();
         /// <summary>
-        /// Write-only. Formats the TimeSpan's Hours, Minutes and Seconds components with zero
+        /// Write-only. Formats the TimeSpan's whole hours, Minutes and Seconds with zero
         /// padding and pushes the text straight into CurrPlaybackDurationLabel; e.g. 1 h 5 min 9 s
         /// gives "01:05:09". The label starts hidden (Visible = false in the designer), so
         /// DisplayCurrPlaybackTimeDuration must be set to true before the text shows.
@@ -42,13 +42,13 @@ namespace ControlPanel
                 // A fresh builder on each assignment, so the previous time's text is never
                 // appended to.
                 _StrCurrPlaybackTime = new StringBuilder();
-                if (value.Hours > 99)
+                if ((int)value.TotalHours > 99)
                 {
-                    _StrCurrPlaybackTime.AppendFormat("{0:000}:{1:00}:{2:00}", value.Hours, value.Minutes, value.Seconds);
+                    _StrCurrPlaybackTime.AppendFormat("{0:000}:{1:00}:{2:00}", (int)value.TotalHours, value.Minutes, value.Seconds);
                 }
                 else
                 {
-                    _StrCurrPlaybackTime.AppendFormat("{0:00}:{1:00}:{2:00}", value.Hours, value.Minutes, value.Seconds);
+                    _StrCurrPlaybackTime.AppendFormat("{0:00}:{1:00}:{2:00}", (int)value.TotalHours, value.Minutes, value.Seconds);
                 }
                 // The label text is updated even while the label is hidden, so showing it later
                 // displays the latest value.
@@ -65,13 +65,13 @@ namespace ControlPanel
             set
             {
                 _StrMaxPlaybackTime = new StringBuilder();
-                if (value.Hours > 99)
+                if ((int)value.TotalHours > 99)
                 {
-                    _StrMaxPlaybackTime.AppendFormat("{0:000}:{1:00}:{2:00}", value.Hours, value.Minutes, value.Seconds);
+                    _StrMaxPlaybackTime.AppendFormat("{0:000}:{1:00}:{2:00}", (int)value.TotalHours, value.Minutes, value.Seconds);
                 }
                 else
                 {
-                    _StrMaxPlaybackTime.AppendFormat("{0:00}:{1:00}:{2:00}", value.Hours, value.Minutes, value.Seconds);
+                    _StrMaxPlaybackTime.AppendFormat("{0:00}:{1:00}:{2:00}", (int)value.TotalHours, value.Minutes, value.Seconds);
                 }
                 MaxPlaybackDurationLabel.Text = _StrMaxPlaybackTime.ToString();
             }

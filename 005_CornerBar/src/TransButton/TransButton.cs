@@ -24,7 +24,7 @@ namespace TransButton
         int _status = 0; // 0: mouse outside
         // 1: mouse inside
         // 2: mouse down
-        int _btn_state = 1;
+        int _btn_state = 3;
         /// <summary>
         /// Added to the destination point of every drawn frame.
         /// </summary>
@@ -43,7 +43,7 @@ namespace TransButton
             set {  _btnCmd = value; } 
         }         
         /// <summary>
-        /// Number of frames in the strip, starting at 1; OnPaint draws a state's frame only when
+        /// Number of frames in the strip, 3 (one a mouse state) until set; OnPaint draws a state's frame only when
         /// this count covers it, and SetRegion scans this many slices.
         /// </summary>
         public int NumButtonState
@@ -131,7 +131,7 @@ namespace TransButton
         /// <summary>
         /// The frame index equals _status. A frame is drawn only when the strip has at least
         /// index+1 frames and is wider than the button; otherwise nothing is drawn. With Width 20,
-        /// state 2 copies the source slice from x 40 to 59.
+        /// state 2 copies the source slice from x 40 to 59 onto the button at x 0.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
 	    {	
@@ -154,7 +154,7 @@ namespace TransButton
                         if (_btn_state >= 2 && _btn_bm.Width > Width)
                         {
                             e.Graphics.DrawImage(_btn_bm,
-                                this._AdjustIP.X - (Width * 1), 
+                                this._AdjustIP.X, 
                                 this._AdjustIP.Y,
                                 new Rectangle(Width * 1, 0, Width, Height),
                                 GraphicsUnit.Pixel);
@@ -165,7 +165,7 @@ namespace TransButton
                         if (_btn_state >= 3 && _btn_bm.Width > Width)
                         {
                             e.Graphics.DrawImage(_btn_bm,
-                                this._AdjustIP.X - (Width * 2), 
+                                this._AdjustIP.X, 
                                 this._AdjustIP.Y,
                                 new Rectangle(Width * 2, 0, Width, Height),
                                 GraphicsUnit.Pixel);
@@ -176,7 +176,7 @@ namespace TransButton
                         if (_btn_state >= 4 && _btn_bm.Width > Width)
                         {
                             e.Graphics.DrawImage(_btn_bm, 
-                                this._AdjustIP.X - (Width * 3), 
+                                this._AdjustIP.X, 
                                 this._AdjustIP.Y,
                                 new Rectangle(Width * 3, 0, Width, Height),
                                 GraphicsUnit.Pixel);
@@ -222,7 +222,15 @@ namespace TransButton
         /// </summary>
         public void SetRegion(Bitmap bitmap)
         {
-            Color keycolor = bitmap.GetPixel(2, bitmap.Height - 2);
+            SetRegion(bitmap, new Point(2, bitmap.Height - 2));
+        }
+
+        /// <summary>
+        /// The same outline with the key colour sampled at colorkeyPt.
+        /// </summary>
+        public void SetRegion(Bitmap bitmap, Point colorkeyPt)
+        {
+            Color keycolor = bitmap.GetPixel(colorkeyPt.X, colorkeyPt.Y);
             
             GraphicsPath gp = new GraphicsPath();
             int start = 0;
