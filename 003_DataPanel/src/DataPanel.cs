@@ -11,6 +11,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using ControlPanel;
 
 namespace DataPanel
 {
@@ -596,4 +597,20 @@ namespace DataPanel
 
         #endregion
     }
+
+    /// <summary>
+    /// The areas the tabs show, in the order the tabs stand.
+    /// </summary>
+    public enum ViewMode
+    {
+        ViewMode_None,
+        ViewMode_TV,
+        ViewMode_Record,
+        ViewMode_Data
+    }
+
+    /// <summary>
+    /// Called with no arguments when the wait message's cancel button is clicked.
+    /// </summary>
+    public delegate void WaitCancel_delegate();
 }

@@ -26,6 +26,11 @@ namespace TransButton
         // 2: mouse down
         int _btn_state = 3;
         /// <summary>
+        /// 1 keeps the button on its selected frame (3) whatever the mouse does; 0 is the normal
+        /// behaviour.
+        /// </summary>
+        int _staySelected = 0;
+        /// <summary>
         /// Added to the destination point of every drawn frame.
         /// </summary>
         Point _AdjustIP = new Point(0, 0);
@@ -50,6 +55,12 @@ namespace TransButton
         {
             get { return _btn_state; }
             set { this._btn_state = value; base.Invalidate(); }
+        }
+
+        public int StaySelectedType
+        {
+            get { return _staySelected; }
+            set { _staySelected = value; this._status = (value == 1) ? 3 : 0; base.Invalidate(); }
         }
 
         public Point AdjustImageLocation
@@ -79,6 +90,8 @@ namespace TransButton
         {
 
             base.OnMouseMove(e);
+            if (_staySelected == 1)
+                return;
             if ((e.Button == MouseButtons.None) 
                            && this.ClientRectangle.Contains(e.Location))
             {
@@ -103,6 +116,8 @@ namespace TransButton
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
+            if (_staySelected == 1)
+                return;
             if (e.Button == MouseButtons.Left)
             {
                 if (this._status != 2)
@@ -121,6 +136,8 @@ namespace TransButton
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
+            if (_staySelected == 1)
+                return;
             if (this._status != 1)
             {
                 this._status = 1;
