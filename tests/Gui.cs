@@ -3,6 +3,7 @@
 using System;
 using System.Drawing;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Windows.Forms;
 using Xunit;
 
@@ -47,6 +48,18 @@ static class Gui
 
     public static T Get<T>(object o, string name) =>
         (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+    /// <summary>A private pointer field's value, read by IL: Mono's reflection can't box one.</summary>
+    public static IntPtr PointerField(object o, string name)
+    {
+        var field = o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+        var get = new DynamicMethod("get", typeof(IntPtr), new[] { typeof(object) }, o.GetType(), true);
+        var il = get.GetILGenerator();
+        il.Emit(OpCodes.Ldarg_0);
+        il.Emit(OpCodes.Ldfld, field);
+        il.Emit(OpCodes.Ret);
+        return (IntPtr)get.Invoke(null, new[] { o });
+    }
 
     public static void Call(Control c, string method, params object[] args) =>
         typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, args);

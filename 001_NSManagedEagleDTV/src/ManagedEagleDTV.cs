@@ -838,6 +838,59 @@ public class ManagedEagleDTV : IDisposable
     }
 
     /// <summary>
+    /// Keeps the host's delegate, which the handler of the same name calls, and hands the native side
+    /// a function pointer to that handler; the GCHandle keeps the handler's delegate alive until
+    /// teardown frees it. The other Set*Notification methods do the same for their notifications.
+    /// </summary>
+    public unsafe void SetUpdateSDTNotification(UpdateSDTNotification notification)
+    {
+        m_UpdateSDTNotificationApp = notification;
+        m_UpdateSDTNotificationAsm = new UpdateSDTNotificationN(UpdateSDTNotificationHandler);
+        m_gchSDT = GCHandle.Alloc(m_UpdateSDTNotificationAsm);
+        Module1.SetSDTNotification(m_pUMEagleDTV, Marshal.GetFunctionPointerForDelegate(m_UpdateSDTNotificationAsm));
+    }
+
+    public unsafe void SetUpdateEITNotification(UpdateEITNotification notification)
+    {
+        m_UpdateEITNotificationApp = notification;
+        m_UpdateEITNotificationAsm = new UpdateEITNotificationN(UpdateEITNotificationHandler);
+        m_gchEIT = GCHandle.Alloc(m_UpdateEITNotificationAsm);
+        Module1.SetEITNotification(m_pUMEagleDTV, Marshal.GetFunctionPointerForDelegate(m_UpdateEITNotificationAsm));
+    }
+
+    public unsafe void SetUpdateTDTNotification(UpdateTDTNotification notification)
+    {
+        m_UpdateTDTNotificationApp = notification;
+        m_UpdateTDTNotificationAsm = new UpdateTDTNotificationN(UpdateTDTNotificationHandler);
+        m_gchTDT = GCHandle.Alloc(m_UpdateTDTNotificationAsm);
+        Module1.SetTDTNotification(m_pUMEagleDTV, Marshal.GetFunctionPointerForDelegate(m_UpdateTDTNotificationAsm));
+    }
+
+    public unsafe void SetUpdatePMTESNotification(UpdatePMTESNotification notification)
+    {
+        m_UpdatePMTESNotificationApp = notification;
+        m_UpdatePMTESNotificationAsm = new UpdatePMTESNotificationN(UpdatePMTESNotificationHandler);
+        m_gchPMTES = GCHandle.Alloc(m_UpdatePMTESNotificationAsm);
+        Module1.SetPMTESNotification(m_pUMEagleDTV, Marshal.GetFunctionPointerForDelegate(m_UpdatePMTESNotificationAsm));
+    }
+
+    public unsafe void SetUpdateNITSLNotification(UpdateNITSLNotification notification)
+    {
+        m_UpdateNITSLNotificationApp = notification;
+        m_UpdateNITSLNotificationAsm = new UpdateNITSLNotificationN(UpdateNITSLNotificationHandler);
+        m_gchNITSL = GCHandle.Alloc(m_UpdateNITSLNotificationAsm);
+        Module1.SetNITSLNotification(m_pUMEagleDTV, Marshal.GetFunctionPointerForDelegate(m_UpdateNITSLNotificationAsm));
+    }
+
+    public unsafe void SetUpdateFileNotification(UpdateFileNotification notification)
+    {
+        m_UpdateFileNotificationApp = notification;
+        m_UpdateFileNotificationAsm = new UpdateFileNotificationN(UpdateFileNotificationHandler);
+        m_gchFile = GCHandle.Alloc(m_UpdateFileNotificationAsm);
+        Module1.SetFileNotification(m_pUMEagleDTV, Marshal.GetFunctionPointerForDelegate(m_UpdateFileNotificationAsm));
+    }
+
+    /// <summary>
     /// Converts a native channel record read at fixed offsets, with ints at 0, 4 and 16 and string
     /// pointers at 8, 12 and 20. A null record is ignored and no callback fires.
     /// </summary>
