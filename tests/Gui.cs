@@ -46,9 +46,6 @@ static class Gui
         return f;
     }
 
-    public static T Get<T>(object o, string name) =>
-        (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-
     /// <summary>A private pointer field's value, read by IL: Mono's reflection can't box one.</summary>
     public static IntPtr PointerField(object o, string name)
     {

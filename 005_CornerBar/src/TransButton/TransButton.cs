@@ -24,6 +24,7 @@ namespace TransButton
         int _status = 0; // 0: mouse outside
         // 1: mouse inside
         // 2: mouse down
+        // 3: selected, while StaySelectedType is 1
         int _btn_state = 3;
         /// <summary>
         /// 1 keeps the button on its selected frame (3) whatever the mouse does; 0 is the normal
@@ -48,8 +49,8 @@ namespace TransButton
             set {  _btnCmd = value; } 
         }         
         /// <summary>
-        /// Number of frames in the strip, 3 (one a mouse state) until set; OnPaint draws a state's frame only when
-        /// this count covers it, and SetRegion scans this many slices.
+        /// Number of frames in the strip, 3 (one a mouse state) until set; OnPaint draws a state's
+        /// frame only when this count covers it, and SetRegion scans this many slices.
         /// </summary>
         public int NumButtonState
         {
