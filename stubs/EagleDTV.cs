@@ -269,9 +269,10 @@ public static unsafe partial class Module1
     /// <summary>InitSubTitle: subtitles go to that window.</summary>
     public static int vi(UnmanagedEagleDTV* p, HWND__* hwnd)
     {
-        if (Loaded(p) == 0)
+        int result = Loaded(p);
+        if (result == 0)
             Of(p).SubTitleWnd = (uint)hwnd;
-        return Loaded(p);
+        return result;
     }
 
     /// <summary>RepositionSubTitle.</summary>
@@ -285,11 +286,12 @@ public static unsafe partial class Module1
     {
         if (Loaded(p) != 0)
             return E_NOT_LOADED;
+        Engine engine = Of(p);
         string[][] time = Records("time");
         DateTime n = DateTime.Now;
         int[] t = time.Length > 0 ? time[0].Skip(1).Select(int.Parse).ToArray() : new[] { n.Year, n.Month, n.Day, n.Hour, n.Minute, n.Second };
-        if (Of(p).TDT != IntPtr.Zero)
-            ((delegate* unmanaged[Cdecl]<int, int, int, int, int, int, void>)Of(p).TDT)(t[0], t[1], t[2], t[3], t[4], t[5]);
+        if (engine.TDT != IntPtr.Zero)
+            ((delegate* unmanaged[Cdecl]<int, int, int, int, int, int, void>)engine.TDT)(t[0], t[1], t[2], t[3], t[4], t[5]);
         return 0;
     }
 
@@ -298,6 +300,7 @@ public static unsafe partial class Module1
     {
         if (Loaded(p) != 0)
             return E_NOT_LOADED;
+        Engine engine = Of(p);
         foreach (string[] f in Records("channel"))
         {
             var ch = new tagEPGChannelInfo
@@ -305,8 +308,8 @@ public static unsafe partial class Module1
                 iRemokonChnNum = int.Parse(f[1]), iFreqChnNum = int.Parse(f[2]), name = NewString(Text(f[3])),
                 provider = NewString(Text(f[4])), type = int.Parse(f[5]), serviceIds = NewString(Text(f[6])),
             };
-            if (Of(p).SDT != IntPtr.Zero)
-                ((delegate* unmanaged[Cdecl]<tagEPGChannelInfo*, void>)Of(p).SDT)(&ch);
+            if (engine.SDT != IntPtr.Zero)
+                ((delegate* unmanaged[Cdecl]<tagEPGChannelInfo*, void>)engine.SDT)(&ch);
             FreeStrings(ch.name, ch.provider, ch.serviceIds);
         }
         foreach (string[] f in Records("service"))
@@ -316,8 +319,8 @@ public static unsafe partial class Module1
                 bIs3Seg = int.Parse(f[1]), iRemokonChnNum = int.Parse(f[2]), iFreqChn = int.Parse(f[3]), iTSID = int.Parse(f[4]),
                 iServiceID = int.Parse(f[5]), iServiceType = int.Parse(f[6]), szProviderName = NewString(Text(f[7])), szServiceName = NewString(Text(f[8])),
             };
-            if (Of(p).NIT != IntPtr.Zero)
-                ((delegate* unmanaged[Cdecl]<UM_struct_NIT_ServiceInfo_TAG*, void>)Of(p).NIT)(&sv);
+            if (engine.NIT != IntPtr.Zero)
+                ((delegate* unmanaged[Cdecl]<UM_struct_NIT_ServiceInfo_TAG*, void>)engine.NIT)(&sv);
             FreeStrings(sv.szProviderName, sv.szServiceName);
         }
         return 0;
@@ -328,6 +331,7 @@ public static unsafe partial class Module1
     {
         if (Loaded(p) != 0)
             return E_NOT_LOADED;
+        Engine engine = Of(p);
         foreach (string[] f in Records("event"))
         {
             int count = int.Parse(f[10]);
@@ -359,8 +363,8 @@ public static unsafe partial class Module1
                 audio[i].szLang2Name = NewString(Text(a[7]));
                 audio[i].szText = NewString(Text(a[8]));
             }
-            if (Of(p).EIT != IntPtr.Zero)
-                ((delegate* unmanaged[Cdecl]<tagEPGEventInfo*, void>)Of(p).EIT)(ev);
+            if (engine.EIT != IntPtr.Zero)
+                ((delegate* unmanaged[Cdecl]<tagEPGEventInfo*, void>)engine.EIT)(ev);
             for (int i = 0; i < count; i++)
                 FreeStrings(audio[i].szLang1Name, audio[i].szLang2Name, audio[i].szText);
             FreeStrings(ev->title, ev->subtitle, ev->text);
