@@ -93,6 +93,7 @@ public class DataPanelTests
             Gui.Call(dp.TabBtn_TV.BtnCtrl, "OnMouseMove", Gui.Mouse(MouseButtons.None, 12, 30));
             Gui.Call(dp.TabBtn_TV.BtnCtrl, "OnMouseDown", Gui.Mouse(MouseButtons.Left, 12, 30));
             Gui.Call(dp.TabBtn_TV.BtnCtrl, "OnMouseUp", Gui.Mouse(MouseButtons.Left, 12, 30));
+            Gui.Call(dp.TabBtn_TV.BtnCtrl, "OnMouseLeave", System.EventArgs.Empty);
             Assert.Equal(Gui.Frame(3), Gui.Painted(dp.TabBtn_TV.BtnCtrl, 12, 30));
 
             dp.CurrViewMode = ViewMode.ViewMode_Data;
@@ -219,7 +220,7 @@ public class DataPanelTests
     }
 
     [Fact]
-    public void ScrollDataPanelScrollsTheChosenAreaWithinItsBounds()
+    public void ScrollDataPanelScrollsTheChosenAreaOverItsContent()
     {
         var dp = Panel();
         using (Gui.Host(dp, 206, 392))
@@ -228,21 +229,21 @@ public class DataPanelTests
             dp.CurrViewMode = ViewMode.ViewMode_TV;
             var tv = dp.TVListAreaPanelCtrl;
             Assert.Equal(tv.Handle, dp.TVListAreaHandle);
-            tv.Controls.Add(new Label { Location = new Point(0, 0), Size = new Size(100, 2000) });
-            tv.AutoScrollVerticalMaximum = 1000;
+            tv.Controls.Add(new Label { Location = new Point(0, 0), Size = new Size(100, 1000) });
             Application.DoEvents();
+            int page = tv.ClientSize.Height, end = 1000 - page;
 
             dp.ScrollDataPanel(ViewMode.ViewMode_TV, ScrollEventType.SmallIncrement);
             int line = tv.AutoScrollVPos;
             Assert.True(line > 0);
             dp.ScrollDataPanel(ViewMode.ViewMode_TV, ScrollEventType.LargeIncrement);
-            Assert.True(tv.AutoScrollVPos > 2 * line);
+            Assert.Equal(line + page, tv.AutoScrollVPos);
             dp.ScrollDataPanel(ViewMode.ViewMode_TV, ScrollEventType.Last);
-            Assert.Equal(1000, tv.AutoScrollVPos);
+            Assert.Equal(end, tv.AutoScrollVPos);
             dp.ScrollDataPanel(ViewMode.ViewMode_TV, ScrollEventType.LargeIncrement);
-            Assert.Equal(1000, tv.AutoScrollVPos);
+            Assert.Equal(end, tv.AutoScrollVPos);
             dp.ScrollDataPanel(ViewMode.ViewMode_TV, ScrollEventType.SmallDecrement);
-            Assert.Equal(1000 - line, tv.AutoScrollVPos);
+            Assert.Equal(end - line, tv.AutoScrollVPos);
             dp.ScrollDataPanel(ViewMode.ViewMode_TV, ScrollEventType.First);
             Assert.Equal(0, tv.AutoScrollVPos);
             // Another area is left alone.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using NS_ManagedEagleDTV;
@@ -57,6 +58,24 @@ public class ManagedEagleDTVTests : IDisposable
         // The freed block is the one the next object gets.
         using (var next = new ManagedEagleDTV())
             Assert.Equal(first, Gui.PointerField(next, "m_pUMEagleDTV"));
+
+        // One dropped without Dispose is freed by its finalizer.
+        IntPtr dropped = Dropped();
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        using (var next = new ManagedEagleDTV())
+            Assert.Equal(dropped, Gui.PointerField(next, "m_pUMEagleDTV"));
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    static IntPtr Dropped()
+    {
+        // Made on another thread, so that no stale reference stays on this stack.
+        IntPtr p = IntPtr.Zero;
+        var t = new Thread(() => p = Gui.PointerField(new ManagedEagleDTV(), "m_pUMEagleDTV"));
+        t.Start();
+        t.Join();
+        return p;
     }
 
     [Fact]
@@ -233,15 +252,15 @@ public class ManagedEagleDTVTests : IDisposable
     public void RecordingFolderChangesReachTheHostUntilTheMonitorStops()
     {
         var kinds = new List<int>();
-        var changed = new ManualResetEventSlim();
+        var added = new ManualResetEventSlim();
         using (var dtv = new ManagedEagleDTV())
         {
-            dtv.SetUpdateFileNotification(k => { lock (kinds) kinds.Add(k); changed.Set(); });
+            // Mono's watcher may report the write (3) before the addition (1).
+            dtv.SetUpdateFileNotification(k => { lock (kinds) kinds.Add(k); if (k == 1) added.Set(); });
             dtv.LoadEagleDTVLib();
             dtv.LoadEagleDTVDev(IntPtr.Zero);
             File.WriteAllText(Path.Combine(dir, "rec1.ts"), "x");
-            Assert.True(changed.Wait(10000));
-            lock (kinds) Assert.Equal(1, kinds[0]);
+            Assert.True(added.Wait(10000));
 
             dtv.StopMonitorDirectoryChanges();
             Thread.Sleep(500);

@@ -25,7 +25,7 @@ public class TransButtonTests
         Assert.Equal(Gui.Frame(2), Gui.Painted(b, 10, 9));
         Gui.Call(b, "OnMouseUp", Gui.Mouse(MouseButtons.Left, 10, 9));
         Assert.Equal(Gui.Frame(1), Gui.Painted(b, 10, 9));
-        Gui.Call(b, "OnMouseMove", Gui.Mouse(MouseButtons.None, 30, 9));
+        Gui.Call(b, "OnMouseLeave", System.EventArgs.Empty);
         Assert.Equal(Gui.Frame(0), Gui.Painted(b, 10, 9));
     }
 

@@ -1063,4 +1063,12 @@ public class ManagedEagleDTV : IDisposable
         Dispose(true);
         GC.SuppressFinalize(this);
     }
+
+    /// <summary>
+    /// Runs when the host drops the object without Dispose.
+    /// </summary>
+    ~ManagedEagleDTV()
+    {
+        Dispose(false);
+    }
 }

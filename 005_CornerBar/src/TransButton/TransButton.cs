@@ -112,6 +112,21 @@ namespace TransButton
         }
 
         /// <summary>
+        /// Leaving the button shows the outside frame (0) again.
+        /// </summary>
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            if (_staySelected == 1)
+                return;
+            if (this._status != 0)
+            {
+                this._status = 0;
+                base.Invalidate();
+            }
+        }
+
+        /// <summary>
         /// Only the left button shows the pressed frame.
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
