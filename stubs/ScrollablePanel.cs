@@ -4,7 +4,6 @@
  * range). The Minimum/Maximum bounds that the designer records are only stored. It holds only the
  * members DataPanel uses.
  */
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using NS_ManagedEagleDTV;
@@ -67,7 +66,6 @@ public class ManagedEagleDTVTests : IDisposable
             Assert.Equal(dropped, Gui.PointerField(next, "m_pUMEagleDTV"));
     }
 
-    [MethodImpl(MethodImplOptions.NoInlining)]
     static IntPtr Dropped()
     {
         // Made on another thread, so that no stale reference stays on this stack.
