@@ -106,17 +106,21 @@ public class ControlPanelTests
 
             // The track runs from 3 to the middle panel's width less 4, the thumb's 21 and 1.
             int max = Part(cp, "HdrMiddlePanel").Width - 26, range = max - 3;
-            cp.DragBarPosition = 500;
-            Assert.Equal(3 + range * 500 / 1000, thumb.Left);
-            Assert.Equal(-1, reported);
-
-            cp.DragBarPosition = 0;
+            // A drag before the host sets any position; the host's update mid-drag leaves the
+            // thumb under the pointer.
             Gui.Call(thumb, "OnMouseDown", Gui.Mouse(MouseButtons.Left, 10, 5));
             Gui.Call(thumb, "OnMouseMove", Gui.Mouse(MouseButtons.Left, 195, 5));
+            cp.DragBarPosition = 0;
+            Assert.Equal(3 + 185, thumb.Left);
             Gui.Call(thumb, "OnMouseUp", Gui.Mouse(MouseButtons.Left, 195, 5));
             Assert.Equal(185 * 1000 / range, reported);
             Assert.Equal(reported, cp.DragBarPosition);
             Assert.Equal(3 + range * reported / 1000, thumb.Left);
+
+            reported = -1;
+            cp.DragBarPosition = 500;
+            Assert.Equal(3 + range * 500 / 1000, thumb.Left);
+            Assert.Equal(-1, reported);
 
             // Past the end it stops at the maximum.
             Gui.Call(thumb, "OnMouseDown", Gui.Mouse(MouseButtons.Left, 10, 5));

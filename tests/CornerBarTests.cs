@@ -51,6 +51,10 @@ public class CornerBarTests
             bar.ShowResizeBtn = false;
             Assert.Equal(bar.ResizeUpBtnInfo.BtnCtrl.Location, help.Location);
             Assert.Equal(new Point(330, 6), bar.MinimizeBtnInfo.BtnCtrl.Location);
+            Assert.False(bar.ResizeUpBtnInfo.BtnCtrl.Visible || bar.ResizeDnBtnInfo.BtnCtrl.Visible);
+            bar.ShowResizeBtn = true;
+            Assert.True(bar.ResizeUpBtnInfo.BtnCtrl.Visible && bar.ResizeDnBtnInfo.BtnCtrl.Visible);
+            Assert.Equal(new Point(286, 6), help.Location);
         }
     }
 

@@ -54,9 +54,14 @@ public class ManagedEagleDTVTests : IDisposable
         IntPtr first = Gui.PointerField(dtv, "m_pUMEagleDTV");
         Assert.NotEqual(IntPtr.Zero, first);
         dtv.Dispose();
-        // The freed block is the one the next object gets.
+        // The freed block is the one the next object gets, and a second Dispose leaves it to that one.
         using (var next = new ManagedEagleDTV())
+        {
             Assert.Equal(first, Gui.PointerField(next, "m_pUMEagleDTV"));
+            dtv.Dispose();
+            using (var other = new ManagedEagleDTV())
+                Assert.NotEqual(first, Gui.PointerField(other, "m_pUMEagleDTV"));
+        }
 
         // One dropped without Dispose is freed by its finalizer.
         IntPtr dropped = Dropped();

@@ -559,7 +559,7 @@ public class ManagedEagleDTV : IDisposable
 
     /// <summary>
     /// Runs from Dispose(false): frees each allocated GCHandle, then deletes the native object if
-    /// the pointer is set.
+    /// the pointer is set and clears the pointer, so a second teardown deletes nothing.
     /// </summary>
     private unsafe void FinalizeInstance()
     {
@@ -591,6 +591,7 @@ public class ManagedEagleDTV : IDisposable
         if (ptr != null)
         {
             Module1.delete(ptr);
+            m_pUMEagleDTV = null;
         }
     }
 
@@ -628,6 +629,7 @@ public class ManagedEagleDTV : IDisposable
         if (ptr != null)
         {
             Module1.delete(ptr);
+            m_pUMEagleDTV = null;
         }
     }
 

@@ -221,6 +221,8 @@ namespace ControlPanel
                 return;
             }
             m_bDragBarClicked = true;
+            // Takes the track's range, which a drag needs before the host ever sets a position.
+            UpdateDragBarPosition();
             // remember the click start position
             m_iClickStartXPos = e.Location.X;
         }
@@ -454,6 +456,8 @@ namespace ControlPanel
                 else
                 {
                     BtnDragBar.iCurBtnState = 3;
+                    // A drag cut off here gets no release, so it ends now.
+                    m_bDragBarClicked = false;
                 }
                 DragBarPanel.Invalidate();
             }
@@ -473,7 +477,11 @@ namespace ControlPanel
             set
             {
                 BtnDragBar.iCurVal = value;
-                UpdateDragBarPosition();
+                // While the user drags, the thumb stays under the pointer until the release.
+                if (!m_bDragBarClicked)
+                {
+                    UpdateDragBarPosition();
+                }
             }
         }
 

@@ -235,6 +235,17 @@ namespace CornerBar
                     MinimizeBtnInfo.BtnCtrl.Location = new Point(CenterPanel.Width - (_cBtnSize.Width * (iCurBtnCount + 1) + (ButtonGap * iCurBtnCount)), (this.Height / 2) - _cBtnSize.Height / 2);
                 }
 
+                // The resize pair is hidden with its slot, and shown again with it.
+                if (ResizeUpBtnInfo != null)
+                {
+                    ResizeUpBtnInfo.BtnCtrl.Visible = _bShowResizeBtn;
+                }
+
+                if (ResizeDnBtnInfo != null)
+                {
+                    ResizeDnBtnInfo.BtnCtrl.Visible = _bShowResizeBtn;
+                }
+
                 if (_bShowResizeBtn)
                 {
                     iCurBtnCount++;
@@ -494,6 +505,7 @@ namespace CornerBar
             }
             // Pixels outside the region are neither drawn nor hit-tested.
             ctrl.Region = new Region(gp);
+            gp.Dispose();
         }
         #endregion
     }

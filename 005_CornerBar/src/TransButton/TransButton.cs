@@ -298,6 +298,7 @@ namespace TransButton
                 }
             }
             this.Region = new Region(gp);
+            gp.Dispose();
 
         }
 
