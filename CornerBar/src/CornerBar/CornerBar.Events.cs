@@ -39,14 +39,14 @@ namespace CornerBar
        {
            // Every button wired by RenderGUIResource is a TransButton, which derives from Button,
            // and its Text holds the command number.
-           Button iBtnControl = (Button)sender;
+           Button btnControl = (Button)sender;
 
 
            if (BtnClicked_Event != null)
            {
                // Convert.ToInt32 throws FormatException if Text is not an integer string; with no
                // callback registered the click is ignored.
-               BtnClicked_Event(Convert.ToInt32(iBtnControl.Text));
+               BtnClicked_Event(Convert.ToInt32(btnControl.Text));
            }
 
        }

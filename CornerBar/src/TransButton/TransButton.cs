@@ -25,7 +25,7 @@ namespace TransButton
         // 1: mouse inside
         // 2: mouse down
         // 3: selected, while StaySelectedType is 1
-        int _btn_state = 3;
+        int _numButtonState = 3;
         /// <summary>
         /// 1 keeps the button on its selected frame (3) whatever the mouse does; 0 is the normal
         /// behaviour.
@@ -54,8 +54,8 @@ namespace TransButton
         /// </summary>
         public int NumButtonState
         {
-            get { return _btn_state; }
-            set { this._btn_state = value; base.Invalidate(); }
+            get { return _numButtonState; }
+            set { this._numButtonState = value; base.Invalidate(); }
         }
 
         public int StaySelectedType
@@ -173,18 +173,18 @@ namespace TransButton
      			{
       				case 0:
 
-                        if (_btn_state >= 1 && _btn_bm.Width > Width)
+                        if (_numButtonState >= 1 && _btn_bm.Width > Width)
                         {
                             e.Graphics.DrawImage(_btn_bm, 
-                                this._AdjustIP.X - (Width * 0), 
+                                this._AdjustIP.X, 
                                 this._AdjustIP.Y,
-                                new Rectangle(Width * 0, 0, Width, Height),
+                                new Rectangle(0, 0, Width, Height),
                                 GraphicsUnit.Pixel);
                         }
 		   			break;
 
      				case 1:
-                        if (_btn_state >= 2 && _btn_bm.Width > Width)
+                        if (_numButtonState >= 2 && _btn_bm.Width > Width)
                         {
                             e.Graphics.DrawImage(_btn_bm,
                                 this._AdjustIP.X, 
@@ -195,7 +195,7 @@ namespace TransButton
       	                break;
 
      				case 2:
-                        if (_btn_state >= 3 && _btn_bm.Width > Width)
+                        if (_numButtonState >= 3 && _btn_bm.Width > Width)
                         {
                             e.Graphics.DrawImage(_btn_bm,
                                 this._AdjustIP.X, 
@@ -206,7 +206,7 @@ namespace TransButton
 		                break;
 
      				case 3:
-                        if (_btn_state >= 4 && _btn_bm.Width > Width)
+                        if (_numButtonState >= 4 && _btn_bm.Width > Width)
                         {
                             e.Graphics.DrawImage(_btn_bm, 
                                 this._AdjustIP.X, 
@@ -219,12 +219,12 @@ namespace TransButton
                     // Any other status falls back to frame 0.
                     default:
 
-                        if (_btn_state >= 1 && _btn_bm.Width > Width)
+                        if (_numButtonState >= 1 && _btn_bm.Width > Width)
                         {
                             e.Graphics.DrawImage(_btn_bm, 
-                                this._AdjustIP.X - (Width * 0), 
+                                this._AdjustIP.X, 
                                 this._AdjustIP.Y,
-                                new Rectangle(Width * 0, 0, Width, Height),
+                                new Rectangle(0, 0, Width, Height),
                                 GraphicsUnit.Pixel);
                         }
                         break;
@@ -248,10 +248,10 @@ namespace TransButton
 
         /// <summary>
         /// Builds the outline from the mask, sampling the key colour two pixels in from the
-        /// bottom-left corner. Each of the _btn_state slices is scanned for non-key runs, and every
-        /// run is shifted back by its slice offset, so all frames overlay into one shape in client
-        /// coordinates. With Width 20, a run at x 25 to 29 in slice 1 becomes a rectangle at x 5,
-        /// width 5.
+        /// bottom-left corner. Each of the NumButtonState slices is scanned for non-key runs, and
+        /// every run is shifted back by its slice offset, so all frames overlay into one shape in
+        /// client coordinates. With Width 20, a run at x 25 to 29 in slice 1 becomes a rectangle at
+        /// x 5, width 5.
         /// </summary>
         public void SetRegion(Bitmap bitmap)
         {
@@ -268,7 +268,7 @@ namespace TransButton
             GraphicsPath gp = new GraphicsPath();
             int start = 0;
 
-            for (int i = 0; i < _btn_state; i++)
+            for (int i = 0; i < _numButtonState; i++)
             {
                 for (int y = 0; y < bitmap.Height; y++)
                 {
