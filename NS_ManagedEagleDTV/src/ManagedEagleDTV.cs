@@ -10,8 +10,6 @@
  */
 using System;
 using System.Runtime.InteropServices;
-using System.Security;
-using Microsoft.VisualC;
 
 namespace NS_ManagedEagleDTV;
 

@@ -7,7 +7,6 @@
  */
 using System;
 using System.Collections;
-using Microsoft.VisualC;
 using System.Runtime.InteropServices;
 
 namespace NativeWin32API
