@@ -289,8 +289,7 @@ namespace ControlPanel
         {
             Rectangle srcRect = new Rectangle(BtnDragBar.iCurBtnState * BtnDragBar.BtnSize.Width, 0,
                                                BtnDragBar.BtnSize.Width, BtnDragBar.BtnSize.Height);
-            GraphicsUnit aGraphicsUnit = GraphicsUnit.Pixel;
-            e.Graphics.DrawImage(BtnDragBar.bm_Btn, DragBarPanel.ClientRectangle, srcRect, aGraphicsUnit);
+            e.Graphics.DrawImage(BtnDragBar.bm_Btn, DragBarPanel.ClientRectangle, srcRect, GraphicsUnit.Pixel);
         }
         /// <summary>
         /// Computes the pixel range the thumb's left edge may occupy inside HdrMiddlePanel and

@@ -585,10 +585,9 @@ public class ManagedEagleDTV : IDisposable
         {
             m_gchFile.Free();
         }
-        UnmanagedEagleDTV* ptr = m_pUMEagleDTV;
-        if (ptr != null)
+        if (m_pUMEagleDTV != null)
         {
-            Module1.delete(ptr);
+            Module1.delete(m_pUMEagleDTV);
             m_pUMEagleDTV = null;
         }
     }
@@ -623,10 +622,9 @@ public class ManagedEagleDTV : IDisposable
         {
             m_gchFile.Free();
         }
-        UnmanagedEagleDTV* ptr = m_pUMEagleDTV;
-        if (ptr != null)
+        if (m_pUMEagleDTV != null)
         {
-            Module1.delete(ptr);
+            Module1.delete(m_pUMEagleDTV);
             m_pUMEagleDTV = null;
         }
     }
@@ -638,10 +636,10 @@ public class ManagedEagleDTV : IDisposable
     /// </summary>
     public unsafe void StopMonitorDirectoryChanges()
     {
-        uint num = *(uint*)((byte*)m_pUMEagleDTV + 68272);
-        if (num != 0)
+        uint semaphore = *(uint*)((byte*)m_pUMEagleDTV + 68272);
+        if (semaphore != 0)
         {
-            Module1.ReleaseSemaphore(num, 1, 0);
+            Module1.ReleaseSemaphore(semaphore, 1, 0);
         }
     }
 
@@ -728,10 +726,10 @@ public class ManagedEagleDTV : IDisposable
     /// </summary>
     public unsafe void RefreshBMLWnd()
     {
-        uint num = *(uint*)((byte*)m_pUMEagleDTV + 36);
-        if (num != 0)
+        uint bmlWnd = *(uint*)((byte*)m_pUMEagleDTV + 36);
+        if (bmlWnd != 0)
         {
-            Module1.InvalidateRect(num, 0, 1);
+            Module1.InvalidateRect(bmlWnd, 0, 1);
         }
     }
 
@@ -782,8 +780,7 @@ public class ManagedEagleDTV : IDisposable
         }
         else
         {
-            int num = -2147467259;
-            result = num;
+            result = -2147467259;
         }
         return result;
     }
@@ -800,8 +797,7 @@ public class ManagedEagleDTV : IDisposable
         }
         else
         {
-            int num = -2147467259;
-            result = num;
+            result = -2147467259;
         }
         return result;
     }
@@ -818,8 +814,7 @@ public class ManagedEagleDTV : IDisposable
         }
         else
         {
-            int num = -2147467259;
-            result = num;
+            result = -2147467259;
         }
         return result;
     }

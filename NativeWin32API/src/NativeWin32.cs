@@ -229,13 +229,8 @@ namespace NativeWin32API
 			
 			if (pNative != null)
 			{
-				uint	dtmp;
-
-
-				dtmp = pNative->mWakeupSem;
-				
-				if (dtmp != 0)
-					Module1.DeleteObject(dtmp);
+				if (pNative->mWakeupSem != 0)
+					Module1.DeleteObject(pNative->mWakeupSem);
 
 				Module1.delete(pNative);
 
@@ -255,13 +250,11 @@ namespace NativeWin32API
 			{
 				if ( Module1.ExitWindowsEx( uFlags, SHTDN_MAJ_PLANNED) == 0 )
 				{
-					bool bRetVal = false;
-					return bRetVal;
+					return false;
 				}
 				else
 				{
-					bool bRetVal = true;
-					return bRetVal;
+					return true;
 				}
 
 			}
@@ -269,13 +262,11 @@ namespace NativeWin32API
 			{
 				if ( Module1.ExitWindowsEx( uFlags, dwReason) == 0 )
 				{
-					bool bRetVal = false;
-					return bRetVal;
+					return false;
 				}
 				else
 				{
-					bool bRetVal = true;
-					return bRetVal;
+					return true;
 				}		
 
 			}
@@ -297,16 +288,12 @@ namespace NativeWin32API
 		public unsafe void KillWakeupTimer()
 		{
 			CNativeCalls*	pNative;
-			uint			hWaitTimer;
-			
 
 			pNative = m_pNative;
 
-			hWaitTimer = pNative->hWaitTimer;
-
-			if (hWaitTimer != 0)
+			if (pNative->hWaitTimer != 0)
 			{
-				Module1.CancelWaitableTimer(hWaitTimer);
+				Module1.CancelWaitableTimer(pNative->hWaitTimer);
 
 				Module1.CloseHandle(pNative->hWaitTimer);
 
@@ -373,19 +360,11 @@ namespace NativeWin32API
 		
 
 	  /// <summary>
-	  /// Both branches call Native_Destroy, so the flag does not change what is released.
+	  /// The flag does not change what is released.
 	  /// </summary>
 	  protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) 
 	  	{ 
-		if (disposing) 
-		{
-			Native_Destroy();
-		}
-		else
-		{
-			Native_Destroy();
-		}
-		
+		Native_Destroy();
 		}
 
 	public void Dispose()
